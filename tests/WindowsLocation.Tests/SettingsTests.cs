@@ -149,6 +149,7 @@ public class SettingsTests
     {
         string dir = Fresh.Dir();
         XML_Control xml = Fresh.Start(dir);
+        xml.Log_Dir = dir;
         xml.Log_Path = Path.Combine(dir, "app.log");
         xml.Log_Enable = true;
         xml.Log_Day = true;
@@ -170,6 +171,7 @@ public class SettingsTests
     {
         string dir = Fresh.Dir();
         XML_Control xml = Fresh.Start(dir);
+        xml.Log_Dir = dir;
         xml.Log_Path = Path.Combine(dir, "app.log");
         xml.Log_Enable = true;
         xml.LogWrite("one", false);
