@@ -225,8 +225,10 @@ namespace FormCtrl
             var y = Cursor.Position.Y;
             var captureGraphics = Graphics.FromImage(bitmap);
             captureGraphics.CopyFromScreen(new Point(x, y), new Point(0, 0), new Size(1, 1));
+            captureGraphics.Dispose();
 
             var pixelColor = bitmap.GetPixel(0, 0);
+            bitmap.Dispose();
             return pixelColor;
         }
         public static Size GetDesktopSize()

@@ -505,8 +505,8 @@ namespace XmlSettings
                     List<string> s = File_Ctrl.ReadLine(f.FullName, false);
                     foreach (string st in s)
                     {
-                        // Replayed lines already carry their stamps, so no new timestamp is added.
-                        LogWrite(st, false);
+                        // Replayed lines already carry their stamps and are already in the file, so they go to the box alone.
+                        _log_TextBox.WriteLine(st);
                     }
                 }
 

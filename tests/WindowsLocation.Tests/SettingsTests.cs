@@ -194,6 +194,14 @@ public class SettingsTests
             xml.Log_TextBox = box;
             Assert.Equal(c.read ? "2026/01/01 00:00:00 before" + Environment.NewLine : "", box.ToString());
         }
+        // the replay only fills the box: the log file it came from is not written again
+        XML_Control same = Fresh.Start(dir);
+        same.Log_Path = old;
+        same.Log_Enable = true;
+        same.Log_OldLogRead = true;
+        same.Log_LastWriteFile = old;
+        same.Log_TextBox = new StringWriter();
+        Assert.Equal(new[] { "2026/01/01 00:00:00 before" }, File.ReadAllLines(old));
     }
 
     [Fact]
