@@ -91,22 +91,18 @@ namespace FormCtrl
             IntPtr activeWindowsHandle = GetForegroundWindow();
             Int32 activeProcessID;
 
-            int threadId = GetWindowThreadProcessId(activeWindowsHandle, out activeProcessID);
-            Process activeProcess = System.Diagnostics.Process.GetProcessById(activeProcessID);
-
-            return activeProcess;
+            GetWindowThreadProcessId(activeWindowsHandle, out activeProcessID);
+            return System.Diagnostics.Process.GetProcessById(activeProcessID);
         }
         public static IntPtr ActiveWindow()
         {
-            IntPtr activeWindowsHandle = GetForegroundWindow();
-            return activeWindowsHandle;
+            return GetForegroundWindow();
         }
         public static Process GetProcess(IntPtr hWnd)
         {
             Int32 activeProcessID;
-            int threadId = Form_CTRL.GetWindowThreadProcessId(hWnd, out activeProcessID);
-            Process activeProcess = System.Diagnostics.Process.GetProcessById(activeProcessID);
-            return activeProcess;
+            Form_CTRL.GetWindowThreadProcessId(hWnd, out activeProcessID);
+            return System.Diagnostics.Process.GetProcessById(activeProcessID);
         }
         public static void ForegroundWindow(IntPtr hWnd)
         {
@@ -195,7 +191,7 @@ namespace FormCtrl
                 {
                     // The out parameter overwrites the preset values, so a found window always
                     // yields its real screen coordinates.
-                    int ret = Form_CTRL.GetWindowRect(process.MainWindowHandle, out rect);
+                    Form_CTRL.GetWindowRect(process.MainWindowHandle, out rect);
                     return rect;
                 }
             }
@@ -205,7 +201,7 @@ namespace FormCtrl
         {
             RECT rect = new RECT();
             rect.left = -1; rect.top = -1; rect.right = -1; rect.bottom = 1;
-            int ret = Form_CTRL.GetWindowRect(p.MainWindowHandle, out rect);
+            Form_CTRL.GetWindowRect(p.MainWindowHandle, out rect);
             return rect;
         }
       
@@ -234,8 +230,7 @@ namespace FormCtrl
         public static Size GetDesktopSize()
         {
             // Only the primary monitor is measured; other monitors are not counted.
-            Size size = SystemInformation.PrimaryMonitorSize;
-            return size;
+            return SystemInformation.PrimaryMonitorSize;
         }
     
 
@@ -244,9 +239,7 @@ namespace FormCtrl
         /// </summary>
         public static Rectangle GetWorkingArea()   //タスクバーを使わない最大値
         {
-            Rectangle WorkingArea = new Rectangle();
-            WorkingArea = SystemInformation.WorkingArea;
-            return WorkingArea;
+            return SystemInformation.WorkingArea;
         }
         public static void Move_Window(IntPtr hWnd, int x, int y, int nWidth, int nHeight)
         {
