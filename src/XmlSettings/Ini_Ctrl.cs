@@ -120,8 +120,7 @@ namespace XmlSettings
 
         public Rectangle Load_WorkingArea()
         {
-            Rectangle r = new Rectangle(Global_WorkingArea_Point, Global_WorkingArea_Size);
-            return r;
+            return new Rectangle(Global_WorkingArea_Point, Global_WorkingArea_Size);
         }
 
         [PropertyDisplayName("リセット")]
@@ -165,11 +164,10 @@ namespace XmlSettings
             // Without Manual the form ignores Location and places itself.
             f.StartPosition = FormStartPosition.Manual;
             f.Location = this.Form_Windows_Location;
-            var p = f.Location;
 
             // A minimized window reports a location near (-32000, -32000), so a position saved
             // while minimized is moved to the origin.
-            if (p.X < -10000 || f.Location.Y < -10000)
+            if (f.Location.X < -10000 || f.Location.Y < -10000)
             {
                 f.Location = new Point(0, 0);
             }
@@ -193,8 +191,7 @@ namespace XmlSettings
                 {
                     this.Form_Windows_Size = f.Size;
                 }
-                var p = f.Location;
-                if (p.X > -10000 && f.Location.Y > -10000)
+                if (f.Location.X > -10000 && f.Location.Y > -10000)
                 {
                     this.Form_Windows_Location = f.Location;
                 }
@@ -559,8 +556,7 @@ namespace XmlSettings
         {
             FileInfo f = new FileInfo(path);
             string p = f.FullName;
-            int i = f.Extension.Length;
-            if (i > 0)
+            if (f.Extension.Length > 0)
             {
                 p = p.Replace(f.Extension, "");
             }
